@@ -67,18 +67,20 @@ public class Cake_SidebarSideTopping : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This has no unlock check, so releasing a locked tool still restores the icon and rotation.
 	/// If canChangeTex is set, it applies the last chosen index.
 	/// </summary>
 	public void ObjectPointerUp()
 	{		
-		imgOfThis.enabled = true;
-		cakeCameraRotate.SetActive(true);
-		// canChangeTex decides whether the release lands on the cake.
-		if(_rayCastToCake.canChangeTex)
+		if(MyUtils.GetBool(keyToCheck))
 		{
-			toppingGO.SetActive(true);
-			_cakeSideToppingTextureChange.ChangeSideToppingTexture();
+			imgOfThis.enabled = true;
+			cakeCameraRotate.SetActive(true);
+			// canChangeTex decides whether the release lands on the cake.
+			if(_rayCastToCake.canChangeTex)
+			{
+				toppingGO.SetActive(true);
+				_cakeSideToppingTextureChange.ChangeSideToppingTexture();
+			}
 		}
 	
 	}

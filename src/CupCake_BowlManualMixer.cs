@@ -73,7 +73,7 @@ public class CupCake_BowlManualMixer : MonoBehaviour
                 egg2.SetActive(false);
                 eggBeatPlane.SetActive(true);
                 sugarPowder.SetActive(false);
-                matEggBeatPlane.SetTexture("_MainTex", texForEggBeat[1]);
+                matEggBeatPlane.SetTexture("_MainTex", texForEggBeat[0]);
             }
         }
         

@@ -102,9 +102,7 @@ public class CupCake_Manager : MonoBehaviour {
 		yield return new WaitForSeconds(1f);
 
 		iTween.MoveTo (cameraGO.gameObject, iTween.Hash ("position", new Vector3(camFryingPan.localPosition.x, camFryingPan.localPosition.y, camFryingPan.localPosition.z), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
-		// This passes the quaternion's x, y and z parts, not Euler angles, so the result is a
-		// small rotation rather than the marker's orientation.
-		iTween.RotateTo (cameraGO.gameObject, iTween.Hash ("rotation", new Vector3(camFryingPan.localRotation.x, camFryingPan.localRotation.y, camFryingPan.localRotation.z), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.RotateTo (cameraGO.gameObject, iTween.Hash ("rotation", camFryingPan.localEulerAngles, "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
 
 		yield return new WaitForSeconds(1f);
 		weightMachine.SetActive(false);
@@ -123,7 +121,7 @@ public class CupCake_Manager : MonoBehaviour {
 		bakingTray.SetActive (true);
 		yield return new WaitForSeconds (0.1f);
 		iTween.MoveTo (cameraGO.gameObject, iTween.Hash ("position", new Vector3(camCupSelection.localPosition.x, camCupSelection.localPosition.y, camCupSelection.localPosition.z), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
-		iTween.RotateTo (cameraGO.gameObject, iTween.Hash ("rotation", new Vector3(camCupSelection.localRotation.x, camCupSelection.localRotation.y, camCupSelection.localRotation.z), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.RotateTo (cameraGO.gameObject, iTween.Hash ("rotation", camCupSelection.localEulerAngles, "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
 		cupSelectSideBar.SetActive (true);
 	}
 
@@ -233,7 +231,7 @@ public class CupCake_Manager : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 	
 		iTween.MoveTo (cameraGO.gameObject, iTween.Hash ("position", new Vector3(camPastryBagToCup.localPosition.x, camPastryBagToCup.localPosition.y, camPastryBagToCup.localPosition.z), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
-		iTween.RotateTo (cameraGO.gameObject, iTween.Hash ("rotation", new Vector3(camPastryBagToCup.localRotation.x, camPastryBagToCup.localRotation.y, camPastryBagToCup.localRotation.z), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.RotateTo (cameraGO.gameObject, iTween.Hash ("rotation", camPastryBagToCup.localEulerAngles, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
 	
 		yield return new WaitForSeconds(0.3f);
 		// Sent by name, so the pastry bag must have a method called GetControlByPastryBag or Unity

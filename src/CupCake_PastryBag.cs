@@ -48,8 +48,7 @@ public class CupCake_PastryBag : MonoBehaviour {
 		iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3(cupPos1.localPosition.x, cupTop.localPosition.y, cupPos1.localPosition.z), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds(1f);
 
-		// The bag lowers to cupPos2's height even though it is over cup 1.
-		iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3(cupPos1.localPosition.x, cupPos2.localPosition.y, cupPos1.localPosition.z), "time", 0.4f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo (gameObject, iTween.Hash ("position", new Vector3(cupPos1.localPosition.x, cupPos1.localPosition.y, cupPos1.localPosition.z), "time", 0.4f, "islocal", true, "easetype", iTween.EaseType.linear));
 
 		yield return new WaitForSeconds(0.4f);
 		canFill = true;

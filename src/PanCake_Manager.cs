@@ -73,9 +73,7 @@ public class PanCake_Manager : MonoBehaviour {
 	public IEnumerator CamFryingPanE(){
 		yield return new WaitForSeconds(1f);
 		iTween.MoveTo(cameraGO.gameObject, iTween.Hash("position", new Vector3(camFryingPan.localPosition.x, camFryingPan.localPosition.y, camFryingPan.localPosition.z), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
-		// This passes quaternion components, not Euler angles, so the camera turns only to small
-		// angles near zero rather than to camFryingPan's orientation.
-		iTween.RotateTo(cameraGO.gameObject, iTween.Hash("rotation", new Vector3(camFryingPan.localRotation.x, camFryingPan.localRotation.y, camFryingPan.localRotation.z), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.RotateTo(cameraGO.gameObject, iTween.Hash("rotation", camFryingPan.localEulerAngles, "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds(1f);
 		weightMachine.SetActive(false);
 		// The bowl jumps straight to the butter position; only the camera is tweened.
@@ -93,7 +91,7 @@ public class PanCake_Manager : MonoBehaviour {
 		bakingTray.SetActive (true);
 		yield return new WaitForSeconds (0.1f);
 		iTween.MoveTo(cameraGO.gameObject, iTween.Hash("position", new Vector3(camCupSelection.localPosition.x, camCupSelection.localPosition.y, camCupSelection.localPosition.z), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
-		iTween.RotateTo(cameraGO.gameObject, iTween.Hash("rotation", new Vector3(camCupSelection.localRotation.x, camCupSelection.localRotation.y, camCupSelection.localRotation.z), "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.RotateTo(cameraGO.gameObject, iTween.Hash("rotation", camCupSelection.localEulerAngles, "time", 1f, "islocal", true, "easetype", iTween.EaseType.linear));
 		cupSelectSideBar.SetActive (true);
 	}
 
@@ -203,7 +201,7 @@ public class PanCake_Manager : MonoBehaviour {
 		iTween.MoveTo(cupSelectSideBar.gameObject, iTween.Hash("position", new Vector3(300f, 0f, 0f), "time", 0.4f, "islocal", true, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds (0.5f);
 		iTween.MoveTo(cameraGO.gameObject, iTween.Hash("position", new Vector3(camPastryBagToCup.localPosition.x, camPastryBagToCup.localPosition.y, camPastryBagToCup.localPosition.z), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
-		iTween.RotateTo(cameraGO.gameObject, iTween.Hash("rotation", new Vector3(camPastryBagToCup.localRotation.x, camPastryBagToCup.localRotation.y, camPastryBagToCup.localRotation.z), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.RotateTo(cameraGO.gameObject, iTween.Hash("rotation", camPastryBagToCup.localEulerAngles, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds (0.3f);
 		// Hands control to the pastry bag by message name; the pastry bag must define
 		// GetControlByPastryBag.
