@@ -29,13 +29,49 @@ public abstract class GameTest
 		return sound;
 	}
 
-	/// <summary>The main camera at that position, looking along +z.</summary>
-	protected static Camera MainCamera(Vector3 position)
+	/// <summary>
+	/// Sets each empty public field of an engine type, as the scene would: a new object for a
+	/// GameObject or Transform, a new component on its own object, a new material or texture.
+	/// Fields of the game's own classes are left to the test.
+	/// </summary>
+	protected static T Wire<T>(T target) where T : Component
+	{
+		foreach (FieldInfo field in target.GetType().GetFields())
+		{
+			System.Type type = field.FieldType;
+			if (field.IsStatic || field.GetValue(target) != null || type.Assembly != typeof(GameObject).Assembly) continue;
+			if (type == typeof(GameObject)) field.SetValue(target, new GameObject(field.Name));
+			else if (type == typeof(Transform)) field.SetValue(target, new GameObject(field.Name).transform);
+			else if (typeof(Component).IsAssignableFrom(type))
+				field.SetValue(target, typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(new GameObject(field.Name), null));
+			else if (typeof(Object).IsAssignableFrom(type)) field.SetValue(target, System.Activator.CreateInstance(type));
+		}
+		return target;
+	}
+
+	/// <summary>The main camera, far back on the z axis and looking along it, so that it sees every object.</summary>
+	protected static Camera MainCamera()
 	{
 		Camera cam = Add<Camera>("Main Camera");
 		cam.tag = "MainCamera";
-		cam.transform.position = position;
+		cam.transform.position = new Vector3(0, 0, -50);
 		return cam;
+	}
+
+	/// <summary>A box collider of that size on the object, at that position.</summary>
+	protected static BoxCollider Box(GameObject go, Vector3 position, float size = 1f)
+	{
+		BoxCollider box = go.GetComponent<BoxCollider>() ?? go.AddComponent<BoxCollider>();
+		box.size = new Vector3(size, size, size);
+		go.transform.position = position;
+		return box;
+	}
+
+	/// <summary>Presses the pointer on the object's position as the main camera sees it.</summary>
+	protected static void Press(GameObject go)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+		Press(p.x, p.y);
 	}
 
 	protected static void Press(float x, float y)
