@@ -114,8 +114,10 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public bool isPlaying { get; private set; }
+		/// <summary>How many times Play started the clip.</summary>
+		public int plays;
 
-		public void Play() { isPlaying = true; }
+		public void Play() { isPlaying = true; plays++; }
 		public void Stop() { isPlaying = false; }
 	}
 
