@@ -1,0 +1,171 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.UI;
+using Xunit;
+
+public class CupCakeTests : GameTest
+{
+	SoundController sound;
+
+	/// <summary>The manager of the cupcake scene with its objects, sound effects on.</summary>
+	CupCake_Manager Scene()
+	{
+		MyUtils.SetBool(MyConstants.SFX_KEY_SOUND, true);
+		sound = Sound();
+		MainCamera();
+		return Wire(Add<CupCake_Manager>("CupCake_Manager"));
+	}
+
+	static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
+	}
+
+	static GameObject[] Hidden(int n)
+	{
+		return Enumerable.Range(0, n).Select(i => { GameObject g = new GameObject("item" + i); g.SetActive(false); return g; }).ToArray();
+	}
+
+	static void Over(GameObject go)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+		MoveTo(p.x, p.y);
+	}
+
+	[Fact]
+	public void D1_SugarIsPouredThenTheCameraGoesToThePan()
+	{
+		CupCake_Manager m = Scene();
+		m.camSugarBox.localPosition = new Vector3(1, 2, 3);
+		m.camFryingPan.localPosition = new Vector3(4, 5, 6);
+		m.camFryingPan.localRotation = Quaternion.Euler(30, 45, 0);
+		m.posBowlForButter.localPosition = new Vector3(7, 8, 9);
+		CupCake_SugarPowder box = Wire(m.sugarBox.AddComponent<CupCake_SugarPowder>());
+		box._cupCakeManager = m;
+		Box(box.gameObject, Vector3.zero);
+		foreach (GameObject g in new[] { m.sugarBox, m.egg1, m.egg2 }) g.SetActive(false);
+		Engine.Run(0.9f);
+		Assert.False(m.sugarBox.activeSelf);
+		Engine.Run(0.2f);
+		Assert.True(m.sugarBox.activeSelf);
+		Near(new Vector3(1, 2, 3), m.cameraGO.transform.localPosition);
+
+		// A short pour, then the box is set upright.
+		Press(box.gameObject);
+		Engine.Run(0.6f);
+		Near(new Vector3(0, 180, 310), box.transform.localEulerAngles);
+		Assert.True(box._particle.isPlaying && sound._sugarDrop.isPlaying);
+		Release();
+		Engine.Run(0.5f);
+		Near(new Vector3(0, 180, 0), box.transform.localEulerAngles);
+		Assert.False(box._particle.isPlaying || sound._sugarDrop.isPlaying);
+		Assert.InRange(box.count, 10, 20);
+
+		// The ticks add up: past 100 the box leaves and the camera turns to the pan's marker.
+		Press(box.gameObject);
+		Engine.Run(2.5f);
+		Release();
+		Engine.Run(3f);
+		Assert.False(m.sugarBox.activeSelf || m.weightMachine.activeSelf);
+		Assert.True(box.sugarPowderBowl.transform.localScale.y > 1.1f);
+		Near(new Vector3(4, 5, 6), m.cameraGO.transform.localPosition);
+		Near(new Vector3(30, 45, 0), m.cameraGO.transform.localEulerAngles);
+		Near(new Vector3(7, 8, 9), m.bowlGO.transform.localPosition);
+		Assert.True(m.egg1.activeSelf && m.egg2.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void D2_TheWhiskBeatsTheBatterThenTheBagComes()
+	{
+		Scene();
+		CupCake_Bowl bowl = Add<CupCake_Bowl>("Bowl");
+		bowl._boxCollider = Box(bowl.gameObject, new Vector3(5, 0, 0));
+		bowl._boxCollider.enabled = false;
+		Wire(bowl).pastryBag.SetActive(false);
+		CupCake_BowlManualMixer w = Add<CupCake_BowlManualMixer>("Whisk");
+		w.bowl = bowl.gameObject;
+		w.texForEggBeat = new[] { new Texture2D(), new Texture2D(), new Texture2D(), new Texture2D() };
+		w.actualPos = new Vector3(0, 3, 0);
+		Box(w.gameObject, w.actualPos);
+		Wire(w).cakeMixtureForTransfer.SetActive(false);
+		w.eggBeatPlane.SetActive(false);
+		Engine.Frame();
+
+		// The first press shows the first stage; a still pointer or a released one counts nothing.
+		Press(w.gameObject);
+		Assert.True(w.eggBeatPlane.activeSelf && !w.bowlPowder.activeSelf && !w.egg1.activeSelf);
+		Assert.Same(w.texForEggBeat[0], w.matEggBeatPlane.mainTexture);
+		Engine.Run(0.2f);
+		for (int i = 0; i < 60; i++) MoveTo(600 + i % 2 * 20, 300);
+		Assert.Same(w.texForEggBeat[1], w.matEggBeatPlane.mainTexture);
+		Release();
+		MoveTo(100, 100);
+		Assert.Equal(61, w.mixCount);
+		Press(w.gameObject);
+		Assert.Same(w.texForEggBeat[1], w.matEggBeatPlane.mainTexture);
+		for (int i = 0; i < 100; i++) MoveTo(600 + i % 2 * 20, 300);
+		Assert.Same(w.texForEggBeat[3], w.matEggBeatPlane.mainTexture);
+		for (int i = 0; i < 40; i++) MoveTo(600 + i % 2 * 20, 300);
+		Release();
+
+		// After 200 the whisk leaves and the bowl may be poured: the bag comes.
+		Engine.Run(3.2f);
+		Assert.True(bowl.canTransferMixture && bowl._boxCollider.enabled && w.cakeMixtureForTransfer.activeSelf);
+		Assert.False(w.gameObject.activeSelf || w.eggBeatPlane.activeSelf || sound._manualMixerSound.isPlaying);
+		Assert.True(bowl.pastryBag.activeSelf);
+		Near(new Vector3(7.761f, 0, 8.824f), bowl.pastryBag.transform.localPosition);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void D3_TheBatterFillsTheBagThenTheCupChoiceOpens()
+	{
+		CupCake_Manager m = Scene();
+		m.camCupSelection.localPosition = new Vector3(1, 2, 3);
+		m.camCupSelection.localRotation = Quaternion.Euler(20, 60, 0);
+		CupCake_PastryBag bag = Wire(Add<CupCake_PastryBag>("PastryBag"));
+		bag._cupCakeManager = m;
+		Box(bag.gameObject, new Vector3(20, 0, 8.824f)).gameObject.SetActive(false);
+		CupCake_Bowl bowl = Add<CupCake_Bowl>("Bowl");
+		bowl.returningPos = new Vector3(5, 0, 8.824f);
+		bowl._boxCollider = Box(bowl.gameObject, bowl.returningPos);
+		bowl.pastryBag = bag.gameObject;
+		Wire(bowl).liquidDropping.SetActive(false);
+		m.bakingTray.SetActive(false);
+		m.cupSelectSideBar.SetActive(false);
+		Engine.Frame();
+		bowl.CanTransferMixture();
+		Engine.Run(1.2f);
+
+		// Not below y -0.335; let go beside the bag, it comes back; dragged onto the bag, it pours.
+		Press(bowl.gameObject);
+		MoveTo(900, 300);
+		Near(bowl.returningPos, bowl.transform.localPosition);
+		MoveTo(900, 400);
+		Release();
+		Engine.Run(0.6f);
+		Near(bowl.returningPos, bowl.transform.localPosition);
+		Press(bowl.gameObject);
+		Over(bag.gameObject);
+		Release();
+		Near(bag.transform.position, bowl.transform.position);
+		Engine.Run(4f);
+		Assert.True(bowl.liquidDropping.activeSelf && sound._mixtureTransferSound.isPlaying);
+		Engine.Run(7.2f);
+		Assert.False(bowl.liquidDropping.activeSelf || sound._mixtureTransferSound.isPlaying);
+		Near(Vector3.zero, bowl.cakeMixtureForTransfer.transform.localScale);
+		Near(bowl.returningPos, bowl.transform.localPosition);
+		Assert.Equal("Take 0010", bowl._animations.playing);
+		Assert.Equal("", bag._animation.playing);
+
+		// 2 s after the fold: the tray and the cup sidebar, the camera at its marker.
+		Assert.False(m.bakingTray.activeSelf);
+		Engine.Run(3.1f);
+		Assert.True(m.bakingTray.activeSelf && m.cupSelectSideBar.activeSelf);
+		Near(new Vector3(1, 2, 3), m.cameraGO.transform.localPosition);
+		Near(new Vector3(20, 60, 0), m.cameraGO.transform.localEulerAngles);
+		Assert.Empty(Engine.Errors);
+	}
+}
