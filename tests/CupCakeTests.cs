@@ -168,4 +168,115 @@ public class CupCakeTests : GameTest
 		Near(new Vector3(20, 60, 0), m.cameraGO.transform.localEulerAngles);
 		Assert.Empty(Engine.Errors);
 	}
+
+	/// <summary>The bag over its four cups, at heights apart, and the tray that takes over after.</summary>
+	static CupCake_PastryBag Bag()
+	{
+		CupCake_PastryBag bag = Add<CupCake_PastryBag>("PastryBag");
+		bag.cake = Enumerable.Range(0, 4).Select(i => new GameObject("cake" + i)).ToArray();
+		Box(Wire(bag).gameObject, new Vector3(0, 3, 0));
+		Transform[] pos = { bag.cupPos1, bag.cupPos2, bag.cupPos3, bag.cupPos4 };
+		for (int i = 0; i < 4; i++) pos[i].localPosition = new Vector3(i * 2 - 3, -0.2f + i % 2 * 0.1f, 0);
+		bag.cupTop.localPosition = new Vector3(0, 1, 0);
+		return bag;
+	}
+
+	[Fact]
+	public void D4_EachCupIsChosenThenTheBagGoesOverCupOne()
+	{
+		CupCake_Manager m = Scene();
+		CupCake_PastryBag bag = Bag();
+		m.pastryBag = bag.gameObject;
+		m.camPastryBagToCup.localPosition = new Vector3(1, 2, 3);
+		m.camPastryBagToCup.localRotation = Quaternion.Euler(40, 20, 0);
+		CupCake_CupSelection item = Add<CupCake_CupSelection>("CupStyle");
+		item.gameObject.AddComponent<Image>();
+		item.keyToCheck = "CupCakeSelectCup2";
+		MyUtils.SetBool(item.keyToCheck, true);
+		CupCake_CupCakeMoveable mov = Add<CupCake_CupCakeMoveable>("Moveable");
+		mov.maskBrush = Hidden(2);
+		item._cupCakeRayCast = mov.gameObject.AddComponent<CupCake_RayCast>();
+		item._cupCakeRayCast.camera = Camera.main;
+		item._cupCake_CupCakeMoveable = mov;
+		item.moveableMaskBrush = mov.gameObject;
+		Wire(item);
+		mov.gameObject.SetActive(false);
+		GameObject tray = new GameObject("Tray");
+		Box(tray, new Vector3(0, 4, 5));
+		CupCake_CupCakeSelect[] cups = Enumerable.Range(0, 4).Select(i => Add<CupCake_CupCakeSelect>("Cup" + i)).ToArray();
+		for (int i = 0; i < 4; i++)
+		{
+			Box(cups[i].gameObject, new Vector3(i * 2 - 3, -2, 5)).tag = "CupCake";
+			cups[i].cups = Hidden(2);
+			cups[i]._cupCakeManager = m;
+		}
+		Engine.Frame();
+		void Choose(int style, GameObject over)
+		{
+			item.ObjectPointerDown(style);
+			Over(over);
+			item.ObjectPointerUp();
+			Engine.Run(1.1f);
+		}
+
+		// Let go beside the cups: the brush hides and no cup changes.
+		Choose(1, tray);
+		Assert.False(mov.gameObject.activeSelf || cups.Any(c => c.cups.Any(g => g.activeSelf)));
+		Choose(1, cups[0].gameObject);
+		Choose(0, cups[0].gameObject);
+		Assert.True(cups[0].cups[0].activeSelf && !cups[0].cups[1].activeSelf);
+		Choose(1, cups[1].gameObject);
+		Choose(1, cups[2].gameObject);
+		Engine.Run(1f);
+		Near(Vector3.zero, m.cupSelectSideBar.transform.localPosition);
+		Assert.False(bag.canFill);
+
+		// The fourth cup: the sidebar slides out, the camera turns to its marker, the bag lowers over cup 1.
+		Choose(1, cups[3].gameObject);
+		Assert.True(cups[3].cups[1].activeSelf);
+		Engine.Run(2f);
+		Near(new Vector3(300, 0, 0), m.cupSelectSideBar.transform.localPosition);
+		Near(new Vector3(1, 2, 3), m.cameraGO.transform.localPosition);
+		Near(new Vector3(40, 20, 0), m.cameraGO.transform.localEulerAngles);
+		Near(bag.cupPos1.localPosition, bag.transform.localPosition);
+		Assert.True(bag.canFill);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void D5_TheBagFillsTheFourCupsThenTheTrayTakesOver()
+	{
+		Scene();
+		CupCake_PastryBag bag = Bag();
+		CupCake_BakingPan pan = Add<CupCake_BakingPan>("BakingTray");
+		pan._boxCollider = Box(pan.gameObject, new Vector3(0, -5, 0));
+		pan._boxCollider.enabled = false;
+		pan._cakeOvenDoor = Add<CupCake_OvenDoor>("OvenDoor");
+		bag.bakingTray = Wire(pan).gameObject;
+		Engine.Frame();
+		bag.SendMessage("GetControlByPastryBag");
+		Engine.Run(1.9f);
+		Near(bag.cupPos1.localPosition, bag.transform.localPosition);
+
+		// A release stops the filling; the cup stays current until the bag passes y -0.016.
+		Press(bag.gameObject);
+		Engine.Run(0.3f);
+		Release();
+		Engine.Run(0.3f);
+		Assert.True(bag.transform.localPosition.y < -0.016f && bag.count == 0 && bag.cake[0].transform.localScale.x > 1.4f);
+		Transform[] pos = { bag.cupPos1, bag.cupPos2, bag.cupPos3, bag.cupPos4 };
+		for (int i = 0; i < 4; i++)
+		{
+			if (i > 0) Near(pos[i].localPosition, bag.transform.localPosition);
+			Press(bag.gameObject);
+			Engine.Run(1.2f);
+			Release();
+			Near(new Vector3(1.8f, 1.5f, 1.8f), bag.cake[i].transform.localScale);
+			Engine.Run(1.9f);
+		}
+		Assert.Equal(4, bag.count);
+		Engine.Run(1.6f);
+		Assert.True(pan._boxCollider.enabled && pan._cakeOvenDoor.canOperate && !bag.gameObject.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
 }
