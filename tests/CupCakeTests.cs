@@ -279,4 +279,139 @@ public class CupCakeTests : GameTest
 		Assert.True(pan._boxCollider.enabled && pan._cakeOvenDoor.canOperate && !bag.gameObject.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
+
+	static void Drag(GameObject go, float dy)
+	{
+		Press(go);
+		MoveTo(Input.mousePosition.x, Input.mousePosition.y + dy);
+		Release();
+	}
+
+	[Fact]
+	public void D6_TheCupcakesAreBakedThenPlacedForTopping()
+	{
+		CupCake_Manager m = Scene();
+		CupCake_BakingPan pan = Add<CupCake_BakingPan>("BakingTray");
+		CupCake_OvenDoor door = Add<CupCake_OvenDoor>("OvenDoor");
+		CupCake_OvenButton button = Wire(Add<CupCake_OvenButton>("OvenButton"));
+		m.bakingTray = pan.gameObject;
+		pan._boxCollider = Box(pan.gameObject, new Vector3(7.6f, -0.337f, 8.99f));
+		pan._boxCollider.enabled = false;
+		pan._cakeOvenDoor = button._cupCakeOvenDoor = door;
+		pan._cupCakeManager = m;
+		Wire(pan).bakingTray.SetActive(false);
+		door._cakeBakingPan = pan;
+		door._cakeOvenButton = button;
+		door.cakeBakedOfBakingPan = Hidden(2);
+		Wire(door);
+		Box(door.gameObject, new Vector3(1.8f, 1.5f, 9.5f), 2f);
+		Box(button.gameObject, new Vector3(4f, 2f, 9.5f));
+		foreach (GameObject g in new[] { m.creamSidebar, m.previousStateBtn, m.forwardStateBtn }) g.SetActive(false);
+		Engine.Frame();
+
+		// Open the door, push the tray in, close the door, switch the oven on.
+		pan.SendMessage("GetControl");
+		Drag(door.gameObject, -30);
+		Engine.Run(2.2f);
+		Assert.True(pan.bakingTray.activeSelf);
+		Assert.Equal(85f, door.transform.localEulerAngles.x, 2);
+		Near(new Vector3(1.835f, -2.551f, 7.832f), pan.transform.localPosition);
+		Drag(pan.gameObject, 30);
+		Engine.Run(1.2f);
+		Drag(door.gameObject, 0);
+		Engine.Run(1.2f);
+		Drag(button.gameObject, 0);
+		Assert.Same(button.texButtonOn, button.mat.mainTexture);
+		Engine.Run(3.3f);
+		Assert.True(door.ovenLight.enabled && door.tweenRotFan.enabled && door.cakeBakedOfBakingPan.All(g => g.activeSelf) && sound._bakingSound.isPlaying);
+		Engine.Run(11f);
+		Assert.Same(button.texButtonOff, button.mat.mainTexture);
+
+		// Open again, pull the tray out: it is placed in front and the cream step begins.
+		Drag(door.gameObject, -30);
+		Engine.Run(1.2f);
+		Drag(pan.gameObject, -30);
+		Engine.Run(6f);
+		Assert.Equal(0f, door.transform.localEulerAngles.x, 2);
+		Assert.Equal(CupCake_Manager.CakeGameState.CreamTopping, m._cakeGameState);
+		Assert.True(m.creamSidebar.activeSelf && m.previousStateBtn.activeSelf && m.forwardStateBtn.activeSelf);
+		Near(new Vector3(9.17f, -0.351f, 0.02f), pan.transform.localPosition);
+		Assert.Null(m.bakingTray.GetComponent<CupCake_BakingPan>());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void D7_AToppingGoesOnACupcakeAndTheStepsFollow()
+	{
+		CupCake_Manager m = Scene();
+		CupCake_ToppingSelection item = Add<CupCake_ToppingSelection>("Cream");
+		item.gameObject.AddComponent<Image>();
+		item.keyToCheck = "CupCakeToppingCream2";
+		MyUtils.SetBool(item.keyToCheck, true);
+		CupCake_CupCakeMoveable mov = Add<CupCake_CupCakeMoveable>("Moveable");
+		mov.maskBrush = Hidden(3);
+		item._cupCakeRayCast = mov.gameObject.AddComponent<CupCake_RayCastTopping>();
+		item._cupCakeRayCast.camera = Camera.main;
+		item._cupCakeRayCast.childIndex = 1;
+		item._cupCake_CupCakeMoveable = mov;
+		item.moveableMaskBrush = mov.gameObject;
+		Wire(item);
+		GameObject cake = new GameObject("CupCake1") { tag = "CupCake" };
+		Box(cake, new Vector3(2, -1, 5));
+		Transform after = new GameObject("AfterBaking").transform;
+		after.parent = cake.transform;
+		new GameObject("Base").transform.parent = after;
+		CupCake_Topping top = Add<CupCake_Topping>("Top");
+		top.transform.parent = after;
+		top.items = Hidden(3);
+		foreach (GameObject g in new[] { m.fruitToppingSideBar, m.topDecorationSideBar, m.doneButton }) g.SetActive(false);
+		Engine.Frame();
+		item.ObjectPointerDown(2);
+		Over(cake);
+		item.ObjectPointerUp();
+		Assert.True(top.items[2].activeSelf && !top.items[0].activeSelf && !top.items[1].activeSelf);
+
+		// Nothing moves while baking; then Cream, Fruit, TopDecoration (done button), and back.
+		m.NextState();
+		Assert.Equal(CupCake_Manager.CakeGameState.Baking, m._cakeGameState);
+		m.CakeBaked();
+		Engine.Run(1.6f);
+		m.NextState();
+		Engine.Run(1.1f);
+		Assert.True(m.fruitToppingSideBar.activeSelf && !m.creamSidebar.activeSelf && !m.doneButton.activeSelf);
+		Near(Vector3.zero, m.fruitToppingSideBar.transform.localPosition);
+		m.NextState();
+		Engine.Run(1.1f);
+		m.NextState();
+		Assert.Equal(CupCake_Manager.CakeGameState.TopDecoration, m._cakeGameState);
+		Assert.True(m.topDecorationSideBar.activeSelf && !m.fruitToppingSideBar.activeSelf && m.doneButton.activeSelf);
+		m.PreviousState();
+		Engine.Run(1.1f);
+		Assert.True(m.fruitToppingSideBar.activeSelf && !m.topDecorationSideBar.activeSelf && sound._sideBarSound.isPlaying);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void D8_TheEndUnlocksThePancakeThenAnAdAndThePopup()
+	{
+		CupCake_Manager m = Scene();
+		Add<AdsController>("AdsController");
+		m._tweenRotOfCamera.enabled = false;
+		foreach (GameObject g in new[] { m.character, m.firework, m.donePopup }) g.SetActive(false);
+		Engine.Frame();
+		Advertisement.MakeReady(ShowResult.Finished);
+		m.GamePlayEnd();
+		Assert.True(sound._goodJob.isPlaying);
+		Assert.False(m.doneButton.activeSelf || m.previousStateBtn.activeSelf || m.forwardStateBtn.activeSelf);
+		Engine.Run(1.1f);
+		Assert.True(m.character.activeSelf && m.firework.activeSelf && !MyUtils.GetBool(MyConstants.PAN_CAKE));
+		Engine.Run(2f);
+		Assert.True(m._tweenRotOfCamera.enabled && MyUtils.GetBool(MyConstants.PAN_CAKE));
+		Near(new Vector3(9.25f, 2.53f, -0.08f), m.anchorCamera.transform.localPosition);
+		Assert.False(m.donePopup.activeSelf);
+		Engine.Run(9f);
+		Assert.Equal(new[] { "" }, Advertisement.shown);
+		Assert.True(m.donePopup.activeSelf && FlurryAgent.Instance.sessionsEnded == 1);
+		Assert.Empty(Engine.Errors);
+	}
 }
