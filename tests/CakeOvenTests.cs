@@ -4,6 +4,88 @@ using Xunit;
 public class CakeOvenTests : GameTest
 {
 	[Fact]
+	public void TheChocolateMeltsAndIsPouredIntoTheBowl()
+	{
+		SoundController sound = Sfx();
+		MainCamera();
+		Cake_FryingPan pan = Add<Cake_FryingPan>("FryingPan");
+		Cake_WoodenSpoon spoon = Wire(Add<Cake_WoodenSpoon>("WoodenSpoon"));
+		Cake_SpoonManualMixer mixer = Add<Cake_SpoonManualMixer>("SpoonMixer");
+		Cake_StoveIgnitor knob = Add<Cake_StoveIgnitor>("StoveKnob");
+		Cake_Bowl bowl = Wire(Add<Cake_Bowl>("Bowl"));
+		pan.fullChocolate = spoon.fullChocolateGO;
+		pan.cameraGO = bowl.cameraGO;
+		pan.cakeBowlGO = bowl.gameObject;
+		Wire(pan).transform.position = new Vector3(1.254f, 3f, 9.055f);
+		spoon._cakeStoveIgnitor = knob;
+		spoon.cakeSpoonManualMixture = mixer;
+		mixer.bowlItemAnchor = knob.spoonRefrence = spoon.spoonRefrence;
+		knob.woodenSpoon = spoon.gameObject;
+		knob.chocolateCube = spoon.chocolateCube;
+		knob.fryingPanGO = pan.gameObject;
+		knob._cakeFryingPan = pan;
+		Wire(knob);
+		Box(knob.gameObject, new Vector3(3f, -2f, 9f), 0.5f);
+		Box(mixer.gameObject, new Vector3(-4f, -3f, 9f));
+		mixer.enabled = false;
+		In(spoon.spoonRefrence, pan.gameObject, new Vector3(0f, 0.5f, 0f));
+		In(spoon.gameObject, spoon.spoonRefrence, new Vector3(0f, 0.07871f, 0f), 0.002f);
+		In(spoon.fullChocolateGO, pan.gameObject, Vector3.zero);
+		spoon.chocolateCube.transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+		spoon.meltedChocolate = new GameObject[15];
+		for (int i = 0; i < 15; i++)
+		{
+			Cake_MeltingChoclate piece = Wire(Add<Cake_MeltingChoclate>("ChocolatePiece"));
+			piece._cakeWoodenSpoon = spoon;
+			(spoon.meltedChocolate[i] = piece.meltedChoclate).SetActive(false);
+			In(piece.gameObject, pan.gameObject, Quaternion.AngleAxis(24 * i, Vector3.down) * new Vector3(0f, 0f, -0.0105f), 0.002f);
+		}
+		foreach (GameObject hidden in new[] { pan.gameObject, spoon.spoonRefrence, spoon.fullChocolateGO, knob.fireFlameGO, pan.bowlChocolate })
+			hidden.SetActive(false);
+		Engine.Frame();
+
+		// Light the stove: the pan comes, the spoon appears and the cube sits on it.
+		Press(knob.gameObject);
+		Release();
+		Assert.True(knob.fireFlameGO.activeSelf && sound._stoveOn.isPlaying);
+		Assert.Same(knob.texButtonOn, knob.mat.GetTexture("_MainTex"));
+		Engine.Run(4f);
+		Assert.Equal(new Vector3(1.254f, -0.273f, 9.055f), pan.transform.localPosition);
+		Assert.Equal(Vector3.zero, spoon.spoonRefrence.transform.localPosition);
+		Assert.Equal(spoon.transform.position, spoon.chocolateCube.transform.position);
+		Assert.Same(spoon.transform, spoon.chocolateCube.transform.parent);
+
+		// Tap the spoon, then stir: every piece melts after 11-15 entries of the spoon.
+		Press(spoon.gameObject);
+		Release();
+		Engine.Run(1.1f);
+		Assert.True(mixer.enabled);
+		Vector3 centre = Camera.main.WorldToScreenPoint(spoon.spoonRefrence.transform.position);
+		Press(mixer.gameObject);
+		Stir(centre, 1, 150, 24f);
+		Assert.False(spoon.fullChocolateGO.activeSelf);
+		Stir(centre, 151, 226, 24f);
+		Release();
+		Assert.True(spoon.fullChocolateGO.activeSelf && !mixer.enabled);
+		Assert.All(spoon.meltedChocolate, m => Assert.False(m.activeSelf));
+		Assert.Equal(0f, spoon.chocolateCube.transform.localScale.x, 3);
+		Engine.Run(1.1f);
+		Assert.False(spoon.spoonRefrence.activeSelf);
+
+		// Switch the stove off: the chocolate is poured into the bowl, which gets control.
+		Press(knob.gameObject);
+		Release();
+		Assert.True(!knob.fireFlameGO.activeSelf && !sound._stoveOn.isPlaying);
+		Assert.Same(knob.texButtonOff, knob.mat.GetTexture("_MainTex"));
+		Engine.Run(13f);
+		Assert.True(pan.bowlChocolate.activeSelf && !pan.gameObject.activeSelf);
+		Assert.Equal(Vector3.zero, spoon.fullChocolateGO.transform.localScale);
+		Assert.Equal("Take 0010", pan._animations.playing);
+		Assert.Equal(new Vector3(8.24f, -0.335f, 9.029f), bowl.transform.localPosition);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void TheBatterIsBakedAndDecoratingBegins()
 	{
 		Sound();
@@ -67,5 +149,27 @@ public class CakeOvenTests : GameTest
 		Assert.Equal(Cake_Manager.CakeGameState.Masking, manager._cakeGameState);
 		Assert.True(manager.cakeParent.activeSelf && manager.maskingSidebar.activeSelf && manager.forwardStateBtn.activeSelf);
 		Assert.Empty(Engine.Errors);
+	}
+
+	/// <summary>The sound effects switched on, as the splash leaves them.</summary>
+	static SoundController Sfx()
+	{
+		MyUtils.SetBool(MyConstants.SFX_KEY_SOUND, true);
+		return Sound();
+	}
+
+	/// <summary>Puts the object under the parent at that local position, with a box collider when a size is given.</summary>
+	static void In(GameObject go, GameObject parent, Vector3 local, float size = 0f)
+	{
+		if (size > 0) Box(go, Vector3.zero, size);
+		go.transform.parent = parent.transform;
+		go.transform.localPosition = local;
+	}
+
+	/// <summary>Moves the held pointer round the centre, one step of that many degrees a frame.</summary>
+	static void Stir(Vector3 centre, int from, int to, float step)
+	{
+		for (int i = from; i <= to; i++)
+			MoveTo(centre.x + 100 * (float)System.Math.Cos(i * step * Mathf.Deg2Rad), centre.y + 100 * (float)System.Math.Sin(i * step * Mathf.Deg2Rad));
 	}
 }
