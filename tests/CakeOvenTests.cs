@@ -86,6 +86,45 @@ public class CakeOvenTests : GameTest
 	}
 
 	[Fact]
+	public void TheEggsAreCrackedInTurn()
+	{
+		SoundController sound = Sfx();
+		MainCamera();
+		GameObject sieve = new GameObject("Collander");
+		sieve.SetActive(false);
+		Cake_Egg second = Egg(new Vector3(7.8f, -0.4f, 9f), new Vector3(8.1f, 0.2f, 9f), sieve);
+		Cake_Egg first = Egg(new Vector3(7.4f, -0.4f, 9f), new Vector3(8.5f, 0.2f, 9f), second.gameObject);
+		second.isLastEgg = true;
+		first.canUse = true;
+		Engine.Frame();
+
+		// The second egg is not usable yet: dragging it does nothing.
+		Press(second.gameObject);
+		Engine.Run(1f);
+		Release();
+		Engine.Run(2f);
+		Assert.Equal(new Vector3(7.8f, -0.4f, 9f), second.transform.localPosition);
+
+		foreach (Cake_Egg egg in new[] { first, second })
+		{
+			Press(egg.gameObject);
+			Engine.Frame();
+			Release();
+			Engine.Run(1.7f);
+			Assert.Equal(egg.animPlayPos, egg.transform.localPosition);
+			Assert.True(sound._eggBreakSound.isPlaying);
+			Press(egg.gameObject);
+			Release();
+			Assert.Equal("", egg._animation.playing);
+			Engine.Run(2.1f);
+			Assert.True(sound._eggDropSound.isPlaying);
+			Assert.Equal(new Vector3(0.05999f, 0.856f, -0.048f), egg.egg.transform.localPosition);
+		}
+		Assert.True(second.canUse && sieve.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void TheBatterIsBakedAndDecoratingBegins()
 	{
 		Sound();
@@ -171,5 +210,15 @@ public class CakeOvenTests : GameTest
 	{
 		for (int i = from; i <= to; i++)
 			MoveTo(centre.x + 100 * (float)System.Math.Cos(i * step * Mathf.Deg2Rad), centre.y + 100 * (float)System.Math.Sin(i * step * Mathf.Deg2Rad));
+	}
+
+	/// <summary>An egg on the table that cracks at animPlayPos and hands on to next.</summary>
+	static Cake_Egg Egg(Vector3 position, Vector3 animPlayPos, GameObject next)
+	{
+		Cake_Egg egg = Wire(Add<Cake_Egg>("Egg"));
+		Box(egg.gameObject, position, 0.3f);
+		egg.animPlayPos = animPlayPos;
+		egg.nextGO = next;
+		return egg;
 	}
 }
