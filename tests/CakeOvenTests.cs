@@ -125,6 +125,52 @@ public class CakeOvenTests : GameTest
 	}
 
 	[Fact]
+	public void TheFlourIsSievedIntoTheBowl()
+	{
+		SoundController sound = Sfx();
+		MainCamera();
+		Cake_Collander sieve = Wire(Add<Cake_Collander>("Collander"));
+		sieve.actualPos = new Vector3(8.2f, 1f, 9f);
+		Box(sieve.gameObject, new Vector3(8.2f, 4f, 9f));
+		Transform bowlPowder = sieve.bowlPowder.transform, sievePowder = sieve.collanderPowder.transform;
+		bowlPowder.localScale = new Vector3(1f, 0.05f, 1f);
+		sievePowder.localScale = new Vector3(1f, 0.2f, 1f);
+		sieve.bowlPowder.SetActive(false);
+		sieve.manualMixture.SetActive(false);
+		Engine.Run(1.6f);
+		Assert.True(sieve.bowlPowder.activeSelf);
+		Assert.Equal(sieve.actualPos, sieve.transform.localPosition);
+
+		// Shaking right steps the sieve up to x 9; only the steps inside 7.9-8.45 pour.
+		Press(sieve.gameObject);
+		float x = Input.mousePosition.x;
+		for (int i = 0; i < 25; i++) MoveTo(++x, 400);
+		Assert.InRange(sieve.transform.localPosition.x, 8.99f, 9.06f);
+		Assert.InRange(bowlPowder.localScale.y, 0.055f, 0.058f);
+		Assert.Equal(0.25f, bowlPowder.localScale.y + sievePowder.localScale.y, 4);
+		Assert.True(sound._collanderSound.isPlaying && sieve._particle.emitted > 0);
+
+		// Released too soon, it goes back and stops following the pointer.
+		Release();
+		Engine.Run(0.4f);
+		MoveTo(x - 50, 400);
+		Assert.Equal(sieve.actualPos, sieve.transform.localPosition);
+		Assert.False(sound._collanderSound.isPlaying);
+
+		// Shaken to and fro until the bowl holds more than 0.14: the sieve lifts away and the whisk comes.
+		Press(sieve.gameObject);
+		for (int i = 0; i < 200 && !sieve.fullyTransfered; i++) MoveTo(x += i / 5 % 2 == 0 ? -1 : 1, 400);
+		Release();
+		Assert.True(bowlPowder.localScale.y > 0.14f);
+		Assert.Equal(0.25f, bowlPowder.localScale.y + sievePowder.localScale.y, 4);
+		Engine.Run(1.4f);
+		Assert.True(sieve.manualMixture.activeSelf && sound._doneEffect.isPlaying);
+		Engine.Run(1f);
+		Assert.False(sieve.gameObject.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void TheBatterIsBakedAndDecoratingBegins()
 	{
 		Sound();
