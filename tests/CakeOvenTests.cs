@@ -171,6 +171,59 @@ public class CakeOvenTests : GameTest
 	}
 
 	[Fact]
+	public void TheWhiskBeatsTheBatterAndTheBowlMayBePoured()
+	{
+		SoundController sound = Sfx();
+		MainCamera();
+		Cake_Bowl bowl = Wire(Add<Cake_Bowl>("Bowl"));
+		Cake_BowlManualMixer whisk = Add<Cake_BowlManualMixer>("Whisk");
+		whisk._cakeBowl = bowl;
+		whisk.cakeMixtureForTransfer = bowl.cakeMixtureForTransfer;
+		whisk.texForEggBeat = new[] { new Texture2D(), new Texture2D(), new Texture2D(), new Texture2D() };
+		whisk.actualPos = new Vector3(8.6f, 0.5f, 9f);
+		Box(Wire(whisk).gameObject, new Vector3(8.6f, 3f, 9f));
+		bowl.returningPos = new Vector3(8.24f, -0.335f, 9.029f);
+		bowl._boxCollider.enabled = false;
+		foreach (GameObject hidden in new[] { bowl.bakingPan, bowl.cakeMixtureForTransfer, whisk.eggBeatPlane })
+			hidden.SetActive(false);
+		Engine.Run(1.1f);
+		Assert.Equal(whisk.actualPos, whisk.transform.localPosition);
+
+		// The first press shows the beaten eggs instead of the ingredients.
+		Press(whisk.gameObject);
+		Assert.True(whisk.eggBeatPlane.activeSelf);
+		Assert.All(new[] { whisk.bowlChocolate, whisk.bowlPowder, whisk.egg1, whisk.egg2 }, go => Assert.False(go.activeSelf));
+
+		// Each frame the held pointer moves counts one; still frames and a released pointer count none.
+		Vector3 centre = Camera.main.WorldToScreenPoint(whisk.bowlItemAnchor.transform.position);
+		Stir(centre, 1, 59, 10f);
+		Assert.True(sound._manualMixerSound.isPlaying);
+		Engine.Frame();
+		Assert.False(sound._manualMixerSound.isPlaying);
+		Release();
+		Stir(centre, 60, 70, 10f);
+		Assert.Equal(60, whisk.mixCount);
+		Assert.Same(whisk.texForEggBeat[1], whisk.matEggBeatPlane.GetTexture("_MainTex"));
+
+		Press(whisk.gameObject);
+		Stir(centre, 71, 120, 10f);
+		Assert.Same(whisk.texForEggBeat[2], whisk.matEggBeatPlane.GetTexture("_MainTex"));
+		Stir(centre, 121, 260, 10f);
+		Release();
+		Assert.Equal(201, whisk.mixCount);
+		Assert.Same(whisk.texForEggBeat[3], whisk.matEggBeatPlane.GetTexture("_MainTex"));
+
+		// Done: the batter is in the bowl, the bowl may be dragged, the baking pan comes and the whisk goes.
+		Engine.Run(2.1f);
+		Assert.True(bowl.canTransferMixture && bowl._boxCollider.enabled && bowl.bakingPan.activeSelf);
+		Assert.True(bowl.cakeMixtureForTransfer.activeSelf && !whisk.eggBeatPlane.activeSelf);
+		Engine.Run(1.1f);
+		Assert.Equal(new Vector3(7.609f, -0.337f, 8.99f), bowl.bakingPan.transform.localPosition);
+		Assert.False(whisk.gameObject.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void TheBatterIsBakedAndDecoratingBegins()
 	{
 		Sound();
