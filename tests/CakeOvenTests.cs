@@ -55,11 +55,17 @@ public class CakeOvenTests : GameTest
 		Assert.Equal(spoon.transform.position, spoon.chocolateCube.transform.position);
 		Assert.Same(spoon.transform, spoon.chocolateCube.transform.parent);
 
+		// The knob stays on until all has melted.
+		Press(knob.gameObject);
+		Release();
+		Assert.True(sound._stoveOn.isPlaying);
+
 		// Tap the spoon, then stir: every piece melts after 11-15 entries of the spoon.
 		Press(spoon.gameObject);
 		Release();
 		Engine.Run(1.1f);
 		Assert.True(mixer.enabled);
+		Assert.Equal(new Vector3(0f, 0f, -0.0105f), spoon.transform.localPosition);
 		Vector3 centre = Camera.main.WorldToScreenPoint(spoon.spoonRefrence.transform.position);
 		Press(mixer.gameObject);
 		Stir(centre, 1, 150, 24f);
@@ -220,6 +226,59 @@ public class CakeOvenTests : GameTest
 		Engine.Run(1.1f);
 		Assert.Equal(new Vector3(7.609f, -0.337f, 8.99f), bowl.bakingPan.transform.localPosition);
 		Assert.False(whisk.gameObject.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheBatterIsPouredIntoTheBakingPan()
+	{
+		SoundController sound = Sfx();
+		MainCamera();
+		Cake_Bowl bowl = Add<Cake_Bowl>("Bowl");
+		Cake_BakingPan pan = Add<Cake_BakingPan>("bakingPan");
+		Cake_OvenDoor door = Wire(Add<Cake_OvenDoor>("OvenDoor"));
+		Vector3 home = bowl.returningPos = new Vector3(8.24f, -0.335f, 9.029f);
+		(bowl._boxCollider = Box(bowl.gameObject, home, 0.5f)).enabled = false;
+		bowl.bakingPan = pan.gameObject;
+		Wire(bowl);
+		pan._boxCollider = Box(pan.gameObject, new Vector3(7.609f, -3f, 8.99f), 0.5f);
+		pan._cakeOvenDoor = door;
+		Wire(pan);
+		foreach (GameObject hidden in new[] { pan.gameObject, bowl.liquidDropping, bowl.cakeMixtureBakingPan })
+			hidden.SetActive(false);
+		Engine.Frame();
+		bowl.CanTransferMixture();
+		Engine.Run(1.2f);
+
+		// Dragged, the bowl follows the pointer but not below y -0.335; released elsewhere, it goes back.
+		Vector3 at = Camera.main.WorldToScreenPoint(home);
+		Press(bowl.gameObject);
+		MoveTo(at.x - 20, at.y - 100);
+		Assert.Equal(home, bowl.transform.position);
+		MoveTo(at.x + 10, at.y + 72);
+		Assert.Equal(home + new Vector3(10 / 72f, 1f, 0f), bowl.transform.position);
+		Release();
+		Engine.Run(0.6f);
+		Assert.Equal(home, bowl.transform.position);
+
+		// Onto the pan: it pours.
+		Press(bowl.gameObject);
+		at = Camera.main.WorldToScreenPoint(new Vector3(7.7f, -0.2f, 9f));
+		MoveTo(at.x, at.y);
+		Release();
+		Assert.False(bowl.canTransferMixture || bowl._boxCollider.enabled);
+		Engine.Run(3.5f);
+		Assert.Equal(56f, bowl.transform.localEulerAngles.z, 2);
+		Assert.True(bowl.liquidDropping.activeSelf && bowl.cakeMixtureBakingPan.activeSelf && sound._mixtureTransferSound.isPlaying);
+		Engine.Run(7.1f);
+		Assert.Equal(Vector3.zero, bowl.cakeMixtureForTransfer.transform.localScale);
+		Assert.Equal("Take 0010", bowl._animations.playing);
+		Assert.False(bowl.liquidDropping.activeSelf || sound._mixtureTransferSound.isPlaying);
+		Assert.Equal(home, bowl.transform.localPosition);
+		Assert.Equal(0f, bowl.transform.localEulerAngles.z, 2);
+
+		// The pan has control and hands it to the oven door.
+		Assert.True(pan._boxCollider.enabled && door.canOperate);
 		Assert.Empty(Engine.Errors);
 	}
 
