@@ -18,14 +18,12 @@ namespace UnityEngine.Advertisements
 		static ShowResult? ready;
 
 		public static string gameId { get; private set; }
-		public static bool testMode { get; private set; }
 		/// <summary>The placements shown, in order.</summary>
 		public static readonly List<string> shown = new List<string>();
 
 		public static void Initialize(string gameId, bool testMode)
 		{
 			Advertisement.gameId = gameId;
-			Advertisement.testMode = testMode;
 		}
 
 		public static bool IsReady() { return ready.HasValue; }
@@ -45,7 +43,6 @@ namespace UnityEngine.Advertisements
 		{
 			ready = null;
 			gameId = null;
-			testMode = false;
 			shown.Clear();
 		}
 	}

@@ -59,7 +59,7 @@ namespace UnityEngine
 				if (box.enabled && Hit(ray, box.bounds, out d) && d < best)
 				{
 					best = d;
-					hitInfo = new RaycastHit { collider = box, distance = d, point = ray.GetPoint(d) };
+					hitInfo = new RaycastHit { collider = box };
 				}
 			}
 			return hitInfo.collider != null;
