@@ -162,7 +162,7 @@ public class MenuTests : GameTest
 		Assert.Equal(new Vector3(54, 240, 0), settings.musicBtn.transform.localPosition);
 		Assert.Equal(new Vector3(64, 300, 0), settings.rateBtn.transform.localPosition);
 		Assert.True(button.interactable && sound._BtnButtonTap.isPlaying);
-		Assert.Empty(new[] { settings.homeBtn, settings.musicBtn, settings.rateBtn }.Select(b => b.GetComponent<TweenPosition>()).Where(t => t != null));
+		Assert.All(new[] { settings.homeBtn, settings.musicBtn, settings.rateBtn }, b => Assert.Null(b.GetComponent<TweenPosition>()));
 
 		settings.settingBtnClick();
 		Engine.Run(0.3f);
