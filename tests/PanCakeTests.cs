@@ -47,11 +47,11 @@ public class PanCakeTests : GameTest
 		// Holding tilts the box and pours; release rights it.
 		Press(sugar.gameObject);
 		Engine.Run(0.5f);
-		Near(Quaternion.Euler(0, 180, -50) * Vector3.up, sugar.transform.up);
+		Near(Quaternion.Euler(0, 180, -50) * Vector3.up, sugar.transform.rotation * Vector3.up);
 		Assert.True(sugar._particle.isPlaying && sound._sugarDrop.isPlaying);
 		Release();
 		Engine.Run(0.5f);
-		Near(Vector3.up, sugar.transform.up);
+		Near(Vector3.up, sugar.transform.rotation * Vector3.up);
 		Assert.False(sugar._particle.isPlaying || sound._sugarDrop.isPlaying);
 
 		// Past 100 pour ticks the box leaves and the milk box shows.

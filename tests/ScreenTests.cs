@@ -11,7 +11,7 @@ public class ScreenTests : GameTest
 		Camera cam = Add<Camera>("Main Camera");
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0, 10, 0);
-		cam.transform.eulerAngles = new Vector3(90, 0, 0);
+		cam.transform.rotation = Quaternion.Euler(90, 0, 0);
 		return cam;
 	}
 
@@ -65,19 +65,19 @@ public class ScreenTests : GameTest
 		Engine.Frame();
 		Engine.SetMouseButton(true);
 		Engine.Run(2f);
-		Assert.Equal(90f, look.transform.eulerAngles.y, 1);
+		Assert.Equal(90f, look.transform.rotation.eulerAngles.y, 1);
 
 		// Released: moving the pointer to the left turns nothing.
 		Release();
 		MoveTo(280, 360);
 		Engine.Run(1f);
-		Assert.Equal(90f, look.transform.eulerAngles.y, 1);
+		Assert.Equal(90f, look.transform.rotation.eulerAngles.y, 1);
 
 		// A moving touch turns it too.
 		Engine.SetMouse(640, 720);
 		Engine.SetTouches(new Touch { position = new Vector2(640, 720), phase = TouchPhase.Moved });
 		Engine.Run(2f);
-		Assert.Equal(0f, look.transform.eulerAngles.y, 1);
+		Assert.Equal(0f, look.transform.rotation.eulerAngles.y, 1);
 		Assert.Empty(Engine.Errors);
 	}
 
