@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Turns the object that carries the cake and the camera view about the vertical axis by the
-/// pointer's horizontal movement while the button is held. RayCastToCake disables it while the
-/// pointer is over the cake, so the tools draw instead.
+/// Turns cameraParent, the camera rig's parent, about the vertical axis by the pointer's horizontal
+/// movement while the button is held. The object it sits on is the switch: the tools deactivate it
+/// while held, and RayCastToCake disables it while the pointer is over the cake, so they draw instead.
 /// </summary>
 public class CakeAndCameraRotate : MonoBehaviour {
 
@@ -11,6 +11,7 @@ public class CakeAndCameraRotate : MonoBehaviour {
 	/// Degrees turned per pixel of horizontal pointer movement.
 	/// </summary>
 	public float speed = 0.5f;
+	public GameObject cameraParent;
 	private Vector3 previousPos;
 
 	// Re-enabled in the middle of a drag, the turn goes on from the pointer's position now.
@@ -25,7 +26,7 @@ public class CakeAndCameraRotate : MonoBehaviour {
 		}
 		if (Input.GetMouseButton (0)) {
 			float deltaX = Input.mousePosition.x - previousPos.x;
-			transform.localRotation = Quaternion.AngleAxis (-deltaX * speed, Vector3.up) * transform.localRotation;
+			cameraParent.transform.localRotation = Quaternion.AngleAxis (-deltaX * speed, Vector3.up) * cameraParent.transform.localRotation;
 			previousPos = Input.mousePosition;
 		}
 	}

@@ -21,6 +21,8 @@ public class CakeDecorationTests : GameTest
 		ray.camera = cam;
 		ray._cakeManager = m;
 		ray._cakeAndCameraRotate = m.cameraRotate.AddComponent<CakeAndCameraRotate>();
+		ray._cakeAndCameraRotate.cameraParent = m.cameraParent;
+		m.cameraGO.transform.parent = m.cameraParent.transform;
 		m._tweenRotOfCamera.enabled = false;
 		foreach (GameObject g in new[] { m.cakeParent, m.rayCastToCakeGO, m.doneBtn, m.character, m.fireWorkGO, m.finalPopup, m.previousStateBtn, m.forwardStateBtn }.Concat(Bars(m)))
 			g.SetActive(false);
@@ -278,27 +280,37 @@ public class CakeDecorationTests : GameTest
 	}
 
 	[Fact]
-	public void DraggingBesideTheCakeTurnsItButNotOverIt()
+	public void DraggingBesideTheCakeTurnsTheCameraParentButNotOverIt()
 	{
 		Cake_Manager m = Cake(0);
 		CakeAndCameraRotate rotate = m.cameraRotate.GetComponent<CakeAndCameraRotate>();
+		Transform view = m.cameraParent.transform;
 		Hold(900, 360);
 		Engine.Frame();
 		MoveTo(1000, 360);
-		Assert.Equal(310f, rotate.transform.localEulerAngles.y, 3);
+		Assert.Equal(310f, view.localEulerAngles.y, 3);
 
-		// Over the cake the tools draw and the cake stays.
+		// Over the cake the tools draw and the view stays.
 		MoveTo(700, 360);
 		MoveTo(600, 400);
 		Assert.False(rotate.enabled);
 		Assert.True(m.rayCastToCakeGO.GetComponent<RayCastToCake>().canDraw);
-		Assert.Equal(310f, rotate.transform.localEulerAngles.y, 3);
+		Assert.Equal(310f, view.localEulerAngles.y, 3);
 
 		// Back beside it, the turn goes on from there.
 		MoveTo(1100, 360);
 		MoveTo(1200, 360);
 		Assert.True(rotate.enabled);
-		Assert.Equal(260f, rotate.transform.localEulerAngles.y, 3);
+		Assert.Equal(260f, view.localEulerAngles.y, 3);
+		Release();
+
+		// Switched off, as a held tool does, a drag turns nothing and the cake stays shown.
+		m.cameraRotate.SetActive(false);
+		Hold(900, 360);
+		Engine.Frame();
+		MoveTo(1000, 360);
+		Assert.Equal(260f, view.localEulerAngles.y, 3);
+		Assert.True(m.cakeParent.activeInHierarchy);
 		Release();
 		Assert.Empty(Engine.Errors);
 	}
