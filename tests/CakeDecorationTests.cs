@@ -285,8 +285,7 @@ public class CakeDecorationTests : GameTest
 		Cake_Manager m = Cake(0);
 		CakeAndCameraRotate rotate = m.cameraRotate.GetComponent<CakeAndCameraRotate>();
 		Transform view = m.cameraParent.transform;
-		Hold(900, 360);
-		Engine.Frame();
+		Press(900, 360);
 		MoveTo(1000, 360);
 		Assert.Equal(310f, view.localEulerAngles.y, 3);
 
@@ -306,8 +305,7 @@ public class CakeDecorationTests : GameTest
 
 		// Switched off, as a held tool does, a drag turns nothing and the cake stays shown.
 		m.cameraRotate.SetActive(false);
-		Hold(900, 360);
-		Engine.Frame();
+		Press(900, 360);
 		MoveTo(1000, 360);
 		Assert.Equal(260f, view.localEulerAngles.y, 3);
 		Assert.True(m.cakeParent.activeInHierarchy);
