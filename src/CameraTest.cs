@@ -11,12 +11,12 @@ public class CameraTest : MonoBehaviour {
         mCamera = new WebCamTexture();
 
         devices = WebCamTexture.devices;
-        // With two or more devices, the second is chosen; with none, devices[0] throws.
+        // With two or more devices, the second is chosen; with none, the default camera stays.
         if (devices.Length > 1)
         {
             mCamera.deviceName = devices[1].name;
         }
-        else
+        else if (devices.Length > 0)
         {
             mCamera.deviceName = devices[0].name;
         }

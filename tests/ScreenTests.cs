@@ -203,6 +203,13 @@ public class ScreenTests : GameTest
 		single.plane = test.plane;
 		Engine.Frame();
 		Assert.Equal("Only", single.mCamera.deviceName);
+
+		// With no camera attached, the default one is shown on the plane.
+		Engine.SetWebCamDevices();
+		CameraTest none = Add<CameraTest>("CameraTest");
+		none.plane = test.plane;
+		Engine.Frame();
+		Assert.Same(none.mCamera, plane.material.mainTexture);
 		Assert.Empty(Engine.Errors);
 	}
 
