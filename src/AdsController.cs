@@ -33,7 +33,15 @@ public class AdsController : MonoBehaviour
 
     }
 
+	private static AdsController instance;
+
 	void Awake () {
+		// As with the SoundController, a scene loaded again keeps only the first AdsController.
+		if (instance != null && instance != this) {
+			Destroy (gameObject);
+			return;
+		}
+		instance = this;
 		DontDestroyOnLoad (gameObject);
 	}
 

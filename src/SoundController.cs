@@ -40,9 +40,16 @@ public class SoundController : MonoBehaviour {
 
 	public AudioSource _liquidTransferSound;
 
+	static SoundController instance;
+
 	void Awake () {
-		// Every scene that adds another SoundController keeps its own copy too; callers use
-		// FindObjectOfType, which returns whichever copy it finds first.
+		// A scene loaded again brings another SoundController; only the first one is kept, so
+		// FindObjectOfType always finds the one that plays.
+		if (instance != null && instance != this) {
+			Destroy (gameObject);
+			return;
+		}
+		instance = this;
 		DontDestroyOnLoad (gameObject);
 	}
 

@@ -29,6 +29,12 @@ namespace UnityEngine
 		/// <summary>An empty scene at time 0, with input, stored prefs and the stand-ins' records cleared.</summary>
 		public static void Reset()
 		{
+			// The old scene's objects are gone: they compare equal to null.
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects.Clear();
 			routines.Clear();
 			destroys.Clear();

@@ -250,6 +250,12 @@ public class MenuTests : GameTest
 		Engine.Frame();
 		Assert.True(menu == null && sound && ads && sound._bgMusic);
 		Assert.True(sound._bgMusic.isPlaying);
+
+		// A scene loaded again brings its own controllers; only the first ones are kept.
+		SoundController copy = Sound();
+		AdsController adsCopy = Add<AdsController>("AdsController");
+		Engine.Frame();
+		Assert.True(copy == null && adsCopy == null && sound && ads);
 		Assert.Empty(Engine.Errors);
 	}
 
