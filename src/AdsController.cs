@@ -119,7 +119,7 @@ public class AdsController : MonoBehaviour
 
     private void ShowRewardedAd()
     {
-        if (Advertisement.IsReady())
+        if (Advertisement.IsReady("rewardedVideo"))
         {
 			FlurryAnalyticsCheck.StartFlurry ("RewardedVideo");
             ShowOptions options = new ShowOptions { resultCallback = HandleShowResult };

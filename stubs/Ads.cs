@@ -15,7 +15,7 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		static ShowResult? ready;
+		static readonly Dictionary<string, ShowResult> ready = new Dictionary<string, ShowResult>();
 
 		public static string gameId { get; private set; }
 		/// <summary>The placements shown, in order.</summary>
@@ -26,22 +26,28 @@ namespace UnityEngine.Advertisements
 			Advertisement.gameId = gameId;
 		}
 
-		public static bool IsReady() { return ready.HasValue; }
+		/// <summary>Whether a video of the default placement is ready.</summary>
+		public static bool IsReady() { return IsReady(string.Empty); }
 
-		/// <summary>A test's own call: one video is ready, and Show will report this result.</summary>
-		public static void MakeReady(ShowResult result) { ready = result; }
+		public static bool IsReady(string placementId) { return ready.ContainsKey(placementId); }
+
+		/// <summary>
+		/// A test's own call: one video of that placement (the default one when none is named) is
+		/// ready, and Show will report this result.
+		/// </summary>
+		public static void MakeReady(ShowResult result, string placementId = "") { ready[placementId] = result; }
 
 		public static void Show(string placementId, ShowOptions options)
 		{
 			shown.Add(placementId);
-			ShowResult result = ready ?? ShowResult.Failed;
-			ready = null;
+			ShowResult result = ready.TryGetValue(placementId, out ShowResult r) ? r : ShowResult.Failed;
+			ready.Remove(placementId);
 			if (options != null && options.resultCallback != null) options.resultCallback(result);
 		}
 
 		internal static void Reset()
 		{
-			ready = null;
+			ready.Clear();
 			gameId = null;
 			shown.Clear();
 		}

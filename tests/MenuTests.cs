@@ -104,7 +104,7 @@ public class MenuTests : GameTest
 
 		Advertisement.MakeReady(ShowResult.Finished);
 		menu.UnitySimple();
-		Advertisement.MakeReady(ShowResult.Finished);
+		Advertisement.MakeReady(ShowResult.Finished, "rewardedVideo");
 		menu.UnityRewarded();
 		Assert.Equal(new[] { "", "rewardedVideo" }, Advertisement.shown);
 		menu.Admob();
@@ -301,13 +301,19 @@ public class MenuTests : GameTest
 		Object.FindObjectOfType<AdsController>().ShowAd();
 		Assert.Equal("Ad is not available", AdsController.videoResult);
 		Assert.Equal(1, InterstitialAd.shows);
+
+		// With only the default video ready, a rewarded ask fails at once and shows nothing.
+		Advertisement.MakeReady(ShowResult.Finished);
+		Object.FindObjectOfType<AdsController>().SHOW_REWARDED_UNITY();
+		Assert.Equal("VideoFailed", AdsController.videoResult);
+		Assert.Equal(2, Advertisement.shown.Count);
 		Assert.Empty(Engine.Errors);
 	}
 
 	/// <summary>Press and release the locked item with that video ready; 0.98 s later it is still locked.</summary>
 	static void Unlock(Cake_SidebarMaskBrush item, ShowResult? video)
 	{
-		if (video.HasValue) Advertisement.MakeReady(video.Value);
+		if (video.HasValue) Advertisement.MakeReady(video.Value, "rewardedVideo");
 		item.ObjectPointerDown(1);
 		item.ObjectPointerUp();
 		Engine.Run(0.98f);
