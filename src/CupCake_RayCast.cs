@@ -19,7 +19,7 @@ public class CupCake_RayCast : MonoBehaviour {
 	void Update () {
 		Ray ray = camera.ScreenPointToRay (Input.mousePosition);
 		Debug.DrawRay (ray.origin, ray.direction* 10, Color.yellow);
-		// When nothing is hit, both canDraw and hit keep the values from the previous frame.
+		// When nothing is hit, hit keeps the value from the previous frame and canDraw is cleared.
 		if(Physics.Raycast(ray, out hit)){
 			Debug.Log("Ray Hit "+hit.transform.name);
 			if(hit.transform.tag == "CupCake")
@@ -30,6 +30,9 @@ public class CupCake_RayCast : MonoBehaviour {
 			else {
 				canDraw=false;
 			}
+		}
+		else {
+			canDraw=false;
 		}
 	}
 	public void ChangeCup(){

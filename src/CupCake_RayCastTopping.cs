@@ -21,7 +21,7 @@ public class CupCake_RayCastTopping : MonoBehaviour {
 	void Update () {
 		Ray ray = camera.ScreenPointToRay(Input.mousePosition);
 		Debug.DrawRay(ray.origin, ray.direction * 10, Color.yellow);
-		// When the ray hits nothing, canDraw and hit keep their values from the last hit.
+		// When the ray hits nothing, canDraw is cleared too, so a release there applies nothing.
 		if (Physics.Raycast(ray, out hit))
 		{
 			Debug.Log ("Ray Hit " + hit.transform.name);
@@ -31,6 +31,8 @@ public class CupCake_RayCastTopping : MonoBehaviour {
 			} else {
 				canDraw = false;
 			}
+		} else {
+			canDraw = false;
 		}
 	}
 

@@ -20,7 +20,6 @@ public class PanCake_RayCastTopping : MonoBehaviour {
 		if (Physics.Raycast(ray, out hit)) 
 		{
 			Debug.Log ("Ray Hit " + hit.transform.name);
-			// canDraw keeps its last value on frames when the ray hits nothing.
 			if (hit.transform.tag == "PanCakeBowl") 
 			{
 				Debug.Log (hit.transform.name);
@@ -31,6 +30,11 @@ public class PanCake_RayCastTopping : MonoBehaviour {
 				canDraw = false;
 			}
 
+		}
+		else
+		{
+			// Nothing under the pointer: a release here pours nothing.
+			canDraw = false;
 		}
 	}
 

@@ -47,6 +47,10 @@ public class RayCastToCake : MonoBehaviour {
 				canDraw = false;
 			}
 
+		}else{
+			// Nothing under the pointer: nothing is drawn and a release changes no texture.
+			canDraw = false;
+			canChangeTex = false;
 		}
 	}
 }

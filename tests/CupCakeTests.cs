@@ -222,6 +222,12 @@ public class CupCakeTests : GameTest
 		// Let go beside the cups: the brush hides and no cup changes.
 		Choose(1, tray);
 		Assert.False(mov.gameObject.activeSelf || cups.Any(c => c.cups.Any(g => g.activeSelf)));
+		// Moved off a cup and let go over nothing: that cup does not change.
+		item.ObjectPointerDown(1);
+		Over(cups[0].gameObject);
+		MoveTo(10, 10);
+		item.ObjectPointerUp();
+		Assert.False(mov.gameObject.activeSelf || cups[0].cups[1].activeSelf);
 		Choose(1, cups[0].gameObject);
 		Choose(0, cups[0].gameObject);
 		Assert.True(cups[0].cups[0].activeSelf && !cups[0].cups[1].activeSelf);
@@ -366,6 +372,13 @@ public class CupCakeTests : GameTest
 		top.items = Hidden(3);
 		foreach (GameObject g in new[] { m.fruitToppingSideBar, m.topDecorationSideBar, m.doneButton }) g.SetActive(false);
 		Engine.Frame();
+		// Moved off the cupcake and released over nothing: no topping, the brush hides.
+		item.ObjectPointerDown(1);
+		Over(cake);
+		MoveTo(10, 10);
+		item.ObjectPointerUp();
+		Assert.False(top.items[1].activeSelf || mov.gameObject.activeSelf);
+
 		item.ObjectPointerDown(2);
 		Over(cake);
 		item.ObjectPointerUp();

@@ -294,6 +294,12 @@ public class PanCakeTests : GameTest
 		item.ObjectPointerUp();
 		Assert.False(brush.activeSelf || moveable.maskBrush[1].activeSelf || liquid.toppings[1].activeSelf);
 		Assert.True(image.enabled && sound._toolEndSound.isPlaying);
+		// Moved off the pancake and released over nothing: nothing is poured.
+		item.ObjectPointerDown(1);
+		MoveTo(640, 360);
+		MoveTo(100, 100);
+		item.ObjectPointerUp();
+		Assert.False(brush.activeSelf || liquid.toppings[1].activeSelf);
 
 		// Released over the pancake: only that syrup shows, and the first shows the done button.
 		for (int i = 1; i <= 2; i++)
