@@ -151,7 +151,9 @@ public class SettingButtonsScript2 : MonoBehaviour {
 
 			imgMusicBtn.sprite = musicOnSprite;
 			MyUtils.SetBool (MyConstants.KEY_SOUND, true);
-			_soundController.PlayBgMusic();
+			if (_soundController != null) {
+				_soundController.PlayBgMusic();
+			}
 		
 		}
 	}

@@ -192,6 +192,15 @@ public class MenuTests : GameTest
 		Assert.Equal("MusicOn", icon.sprite.name);
 		Assert.Equal(1, PlayerPrefs.GetInt(MyConstants.KEY_SOUND));
 		Assert.True(sound._bgMusic.isPlaying);
+
+		// In a scene with no SoundController the button still turns the music off and on.
+		Object.Destroy(sound.gameObject);
+		Engine.Frame();
+		settings = Settings();
+		settings.MusicBtnClick();
+		settings.MusicBtnClick();
+		Assert.Equal("MusicOn", settings.musicBtn.GetComponent<Image>().sprite.name);
+		Assert.Equal(1, PlayerPrefs.GetInt(MyConstants.KEY_SOUND));
 		Assert.Empty(Engine.Errors);
 	}
 
