@@ -61,7 +61,8 @@ public class Cake_Manager : MonoBehaviour {
 
 	void Update () 
 	{
-		if(Input.GetKey(KeyCode.Z))
+		// Z bakes at once: once a press, and only while baking.
+		if(Input.GetKeyDown(KeyCode.Z) && _cakeGameState == CakeGameState.Baking)
 		{
 			CakeBaked();
 		}

@@ -77,8 +77,8 @@ public class CupCake_Manager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Holding Z calls CakeBaked every frame, so several CakeBakedE coroutines can run at once.
-		if (Input.GetKey (KeyCode.Z)) {
+		// Z bakes at once: once a press, and only while baking.
+		if (Input.GetKeyDown (KeyCode.Z) && _cakeGameState == CakeGameState.Baking) {
 			CakeBaked();
 		}
 	}

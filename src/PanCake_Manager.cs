@@ -49,8 +49,8 @@ public class PanCake_Manager : MonoBehaviour {
 	}
 
 	void Update(){
-		// Z held down calls CakeBaked every frame, starting a new CakeBakedE coroutine each frame.
-		if(Input.GetKey(KeyCode.Z)){
+		// Z bakes at once: once a press, and only while baking.
+		if(Input.GetKeyDown(KeyCode.Z) && _cakeGameState == CakeGameState.Baking){
 			CakeBaked();
 		}
 	}
