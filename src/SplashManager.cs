@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// First scene: seeds the unlocked-item flags once, then sets sound defaults and opens scene 1.
+/// First scene: seeds the unlocked-item flags and the sound defaults once, then opens scene 1.
 /// </summary>
 public class SplashManager : MonoBehaviour {
 
@@ -107,13 +107,11 @@ public class SplashManager : MonoBehaviour {
 			MyUtils.SetBool("PanCakeLiquid5", false);
 			MyUtils.SetBool("PanCakeLiquid6", true);
 
-
+			// Sound and SFX start on; a later launch keeps the player's choice.
+			MyUtils.SetBool (MyConstants.KEY_SOUND, true);
+			MyUtils.SetBool (MyConstants.SFX_KEY_SOUND, true);
 			
 		}
-		// Sound and SFX are forced on at every launch, so a player's mute choice does not last
-		// past a restart.
-		MyUtils.SetBool (MyConstants.KEY_SOUND, true);
-		MyUtils.SetBool (MyConstants.SFX_KEY_SOUND, true);
 		MyUtils.SetBool (MyConstants.KEY_IS_APP_LAUNCHED_FIRST_TIME, true);
 		// Build index 1 must be the scene that follows the splash.
 		Application.LoadLevel (1);
