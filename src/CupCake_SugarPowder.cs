@@ -30,6 +30,8 @@ public class CupCake_SugarPowder : MonoBehaviour {
 		if (!isDone) {
 			iTween.RotateTo (gameObject, iTween.Hash ("rotation", new Vector3 (0f, 180f, -50f), "time", 0.4f, "islocal", true, "easetype", iTween.EaseType.linear));
 			canParticleEmit = true;
+			// A pour still waiting from a press just released is stopped, so only one runs.
+			StopAllCoroutines ();
 			StartCoroutine (SugarBoxTiltE ());
 			_particle.Play ();
 			soundController.PlaySugarDropSound ();

@@ -23,6 +23,8 @@ public class PanCake_SugarPowder : MonoBehaviour {
 			// isDone blocks input after the box has poured enough.
 			iTween.RotateTo(this.gameObject, iTween.Hash("rotation", new Vector3(0, 180, -50), "time", 0.4f, "islocal", true, "easetype", iTween.EaseType.linear));
 			canParticleEmit = true;
+			// A pour still waiting from a press just released is stopped, so only one runs.
+			StopAllCoroutines ();
 			StartCoroutine (SugarBoxTiltE ());
 			_particle.Play ();
 			soundController.PlaySugarDropSound ();

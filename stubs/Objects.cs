@@ -267,6 +267,12 @@ namespace UnityEngine
 			Engine.routines.RemoveAll(r => r.owner == this && r.coroutine == routine);
 		}
 
+		/// <summary>Stops every coroutine of this behaviour; pending Invokes stay.</summary>
+		public void StopAllCoroutines()
+		{
+			Engine.routines.RemoveAll(r => r.owner == this && r.coroutine != null);
+		}
+
 		public void Invoke(string methodName, float time)
 		{
 			Engine.routines.Add(new Coroutine(this, methodName, Engine.now + time, -1));
