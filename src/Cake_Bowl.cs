@@ -81,7 +81,7 @@ public class Cake_Bowl : MonoBehaviour
         {
             Vector3 curScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
 
-            Vector3 currentPosition = Camera.main.ScreenToWorldPoint(curScreenSpace);
+            Vector3 currentPosition = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
 
             if (currentPosition.y > -0.335f)
             {

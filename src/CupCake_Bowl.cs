@@ -67,7 +67,7 @@ public class CupCake_Bowl : MonoBehaviour
         {
             // The depth captured on press keeps the drag on the bowl's original plane.
             Vector3 curScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
-            Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenSpace);
+            Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
 
             // Positions at or below -0.335 are ignored, so the bowl cannot be pulled below its
             // rest height (the same y used in GetControlAnimE).
@@ -84,8 +84,7 @@ public class CupCake_Bowl : MonoBehaviour
         if (canTransferMixture)
         {
             screenSpace = Camera.main.WorldToScreenPoint(transform.position);
-            // offset is computed but the drag does not use it, so the bowl centre jumps to the
-            // pointer.
+            // offset keeps the point that was grabbed under the pointer while dragging.
             offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z));
         }
         

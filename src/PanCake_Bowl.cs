@@ -71,7 +71,7 @@ public class PanCake_Bowl : MonoBehaviour {
 		if (canTransferMixture) {
 			Vector3 cursorPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
 			
-			Vector3 cursorPosition = Camera.main.ScreenToWorldPoint(cursorPoint);
+			Vector3 cursorPosition = Camera.main.ScreenToWorldPoint(cursorPoint) + offset;
 			
 			// Keeps the bowl from being dragged below the height it is placed at in
 			// GetControlAnimE.
@@ -85,7 +85,7 @@ public class PanCake_Bowl : MonoBehaviour {
 	void OnMouseDown() {
 		if (canTransferMixture) {
 			screenSpace = Camera.main.WorldToScreenPoint(transform.position);
-			// offset is stored here but the drag sets the position straight from the cursor.
+			// offset keeps the point that was grabbed under the pointer while dragging.
 			offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z));
 		}
 	}

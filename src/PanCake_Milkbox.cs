@@ -53,9 +53,9 @@ public class PanCake_Milkbox : MonoBehaviour {
 	void OnMouseDrag(){
 		if (canTransferMixture) {
 			// Keeps the box at its own screen depth so the drag follows the cursor in x and y
-			// only; offset is computed but not applied.
+			// only, with the point that was grabbed kept under the pointer.
 			Vector3 curScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
-			Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenSpace);
+			Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenSpace) + offset;
 			transform.position = new Vector3(curPosition.x, curPosition.y, transform.position.z);
 		}
 	}
