@@ -66,7 +66,10 @@ public class AdsController : MonoBehaviour
 		print ("ReqAdmob");
 		string adUnitId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
 
-		// Create an interstitial.
+		// Create an interstitial, releasing the native one it replaces.
+		if (interstitial != null) {
+			interstitial.Destroy ();
+		}
 		interstitial = new InterstitialAd (adUnitId);
 
 		// Create an empty ad request.
