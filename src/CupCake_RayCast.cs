@@ -19,7 +19,7 @@ public class CupCake_RayCast : MonoBehaviour {
 	void Update () {
 		Ray ray = camera.ScreenPointToRay (Input.mousePosition);
 		Debug.DrawRay (ray.origin, ray.direction* 10, Color.yellow);
-		// When nothing is hit, hit keeps the value from the previous frame and canDraw is cleared.
+		// When nothing is hit, canDraw is cleared, so a release there changes no cup.
 		if(Physics.Raycast(ray, out hit)){
 			Debug.Log("Ray Hit "+hit.transform.name);
 			if(hit.transform.tag == "CupCake")
