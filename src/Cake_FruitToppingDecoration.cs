@@ -53,7 +53,7 @@ public class Cake_FruitToppingDecoration : MonoBehaviour
 
             cakeCameraRotate.SetActive(false);
 
-            GameObject fruit = Instantiate(fruitGO.gameObject) as GameObject;
+            GameObject fruit = Instantiate(fruitGO.gameObject);
             fruit.transform.parent = instantiateParent.transform;
             fruit.SetActive(true);
 

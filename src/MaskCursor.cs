@@ -34,7 +34,7 @@ public class MaskCursor : MonoBehaviour {
 					return;
 				}
 
-				Destroy ((GameObject) (other.gameObject));
+				Destroy (other.gameObject);
 		}
 	}
 
