@@ -36,8 +36,7 @@ public class MyUtils : MonoBehaviour {
 	/// Only 1 reads as true. A missing key reads as 0, so it gives false.
 	/// </summary>
 	public static bool GetBool (string key) {
-		int temp_val = PlayerPrefs.GetInt (key);
-		if (temp_val == 1) {
+		if (PlayerPrefs.GetInt (key) == 1) {
 			return true;
 		} else {
 			return false;

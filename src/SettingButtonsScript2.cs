@@ -31,7 +31,6 @@ public class SettingButtonsScript2 : MonoBehaviour {
 
 		Debug.Log (musicOnSprite);
 		imgMusicBtn = musicBtn.GetComponent<Image> ();
-		imgMusicBtn = musicBtn.GetComponent<Image>();
 		
 		imgMusicBtn.sprite = musicOffSprite;
 		
