@@ -6,7 +6,7 @@ public class Cake_MeltingChoclate : MonoBehaviour {
 	private int hitCount = 0;
 	public GameObject meltedChoclate;
 
-	private int random;
+	private int meltThreshold;
 
 	public Cake_WoodenSpoon _cakeWoodenSpoon;
 	private SoundController soundController;
@@ -16,7 +16,7 @@ public class Cake_MeltingChoclate : MonoBehaviour {
 		soundController = FindObjectOfType<SoundController>();
 		// The integer Random.Range excludes 15, so the threshold is 10–14 and melting takes 11–15
 		// spoon entries.
-		random = Random.Range(10,15);		
+		meltThreshold = Random.Range(10,15);		
 	}
 
 	void Update () 
@@ -33,7 +33,7 @@ public class Cake_MeltingChoclate : MonoBehaviour {
 			{
 				Debug.Log("Collided");
 				hitCount ++;
-				if(hitCount > random)
+				if(hitCount > meltThreshold)
 				{
 					meltedChoclate.SetActive(true);
 					isMelted = true;

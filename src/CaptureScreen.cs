@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class CaptureScreen : MonoBehaviour {
 
-	int num;
+	int screenshotNumber;
 
 	// Use this for initialization
 	void Start () {
-		num = PlayerPrefs.GetInt ("Screenshot", 1);
+		screenshotNumber = PlayerPrefs.GetInt ("Screenshot", 1);
 
 	}
 	
@@ -15,8 +15,8 @@ public class CaptureScreen : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.K)) {
 			// Saves at twice the screen resolution. The saved counter keeps file names unique
 			// across runs.
-			Application.CaptureScreenshot("Screenshot" + num++ + ".png", 2); 
-			PlayerPrefs.SetInt("Screenshot", num);
+			Application.CaptureScreenshot("Screenshot" + screenshotNumber++ + ".png", 2); 
+			PlayerPrefs.SetInt("Screenshot", screenshotNumber);
 		}
 	}
 
