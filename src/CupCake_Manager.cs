@@ -226,7 +226,7 @@ public class CupCake_Manager : MonoBehaviour {
 		Debug.Log ("Now fill with mixture");
 		// The 0.5 second wait is a little longer than this 0.4 second slide, so the sidebar is
 		// gone before the camera moves.
-		iTween.MoveTo (cupSelectSideBar.gameObject, iTween.Hash ("position", new Vector3(300f, 0f, 0f), "time", 0.4f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo (cupSelectSideBar.gameObject, iTween.Hash ("position", new Vector3(300f, 0f, 0f), "time", animSpeed, "islocal", true, "easetype", iTween.EaseType.linear));
 
 		yield return new WaitForSeconds(0.5f);
 	

@@ -198,7 +198,7 @@ public class PanCake_Manager : MonoBehaviour {
 
 	IEnumerator NowFillCupWithMixtureE(){
 		Debug.Log ("Now fill with mixture");
-		iTween.MoveTo(cupSelectSideBar.gameObject, iTween.Hash("position", new Vector3(300f, 0f, 0f), "time", 0.4f, "islocal", true, "easetype", iTween.EaseType.linear));
+		iTween.MoveTo(cupSelectSideBar.gameObject, iTween.Hash("position", new Vector3(300f, 0f, 0f), "time", animSpeed, "islocal", true, "easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds (0.5f);
 		iTween.MoveTo(cameraGO.gameObject, iTween.Hash("position", new Vector3(camPastryBagToCup.localPosition.x, camPastryBagToCup.localPosition.y, camPastryBagToCup.localPosition.z), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
 		iTween.RotateTo(cameraGO.gameObject, iTween.Hash("rotation", camPastryBagToCup.localEulerAngles, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear));
