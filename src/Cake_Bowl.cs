@@ -112,7 +112,7 @@ public class Cake_Bowl : MonoBehaviour
     }
 
     /// <summary>
-    /// The match is on the object name, so the pan must be named exactly "bowlPan". Dragging and
+    /// The match is on the object name, so the pan must be named exactly "bakingPan". Dragging and
     /// the collider are turned off first so the pour coroutine cannot start a second time.
     /// </summary>
     private void OnTriggerEnter(Collider other)
